@@ -204,7 +204,7 @@ namespace DXControls
 
        // Emitted after the textarea so the element named by UniqueID already exists when this
        // runs. The lookup string must match the textarea's name.
-       sb.Append("<script language=\"javascript\">var EditorName=document.getElementById(\"" + this.UniqueID + "\");</script>");
+       sb.Append("<script language=\"javascript\">var EditorName=document.getElementsByName(\"" + this.UniqueID + "\")[0];</script>");
        // Included last, after all markup and after EditorName is set.
        sb.Append("<Script Src=\""+_path+"/main.js\"></Script>");
        
