@@ -58,16 +58,16 @@ namespace DXControls.Tests
       // SaveViewState and LoadViewState are protected; the page calls them through the control.
       class PageSide : DXTB
       {
-         public object Save() { return SaveViewState(); }
-         public void Load(object state) { LoadViewState(state); }
+         public object SaveState() { return SaveViewState(); }
+         public void LoadState(object state) { LoadViewState(state); }
       }
 
       [Fact]
       public void ViewStateCarriesTextToAFreshControl()
       {
-         object state = new PageSide { Text = "<p>saved</p>" }.Save();
+         object state = new PageSide { Text = "<p>saved</p>" }.SaveState();
          var fresh = new PageSide();
-         fresh.Load(state);
+         fresh.LoadState(state);
          Assert.Equal("<p>saved</p>", fresh.Text);
       }
    }
