@@ -40,7 +40,6 @@ async function open() {
    page.on('pageerror', (e) => problems.push(e.message));
    page.on('response', (r) => { if (r.status() >= 400) problems.push(r.status() + ' ' + r.url()); });
    await page.goto(address);
-   return page;
 }
 
 const surface = () => page.frameLocator('#Editor_Composition').locator('body');
@@ -56,15 +55,14 @@ function answer(...values) {
    page.on('dialog', handler);
 }
 
-async function typeNew(text) {
-   await surface().click();
-   await page.keyboard.press('Control+A');
-   await page.keyboard.type(text);
-}
-
 async function selectAll() {
    await surface().click();
    await page.keyboard.press('Control+A');
+}
+
+async function typeNew(text) {
+   await selectAll();
+   await page.keyboard.type(text);
 }
 
 const button = (title) => page.click(`td[title="${title}"]`);
