@@ -255,8 +255,7 @@ namespace DXControls
       public bool LoadPostData(string postDataKey,System.Collections.Specialized.NameValueCollection postData)
       {
          string postValue=postData[postDataKey];  
-         string val=_text;
-         if(postValue==null||val!=postValue)
+         if(postValue==null||_text!=postValue)
          {
             _text = postValue;
             return true;
