@@ -3,7 +3,6 @@ using System.Collections.Specialized;
 using System.IO;
 using System.Web.UI;
 using System.Web.UI.WebControls;
-using DXControls;
 using Xunit;
 
 namespace DXControls.Tests
